@@ -8,7 +8,7 @@ namespace UnityEngine {
 	public class Object {
 		internal bool destroyed;
 
-		public string name { get; set; }
+		public virtual string name { get; set; }
 
 		// As in Unity, an object that was destroyed counts as null.
 		public static implicit operator bool (Object o) => !(o is null) && !o.destroyed;
@@ -99,6 +99,7 @@ namespace UnityEngine {
 	public class Component : Object {
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
+		public override string name { get => gameObject.name; set => gameObject.name = value; }
 
 		public T GetComponent<T> () where T : Component => gameObject.GetComponent<T> ();
 
@@ -138,6 +139,6 @@ namespace UnityEngine {
 
 		public Transform GetChild (int index) => children[index];
 
-		public Transform FindChild (string name) => children.FirstOrDefault (t => t.gameObject.name == name);
+		public Transform FindChild (string name) => children.FirstOrDefault (t => t.name == name);
 	}
 }
