@@ -26,11 +26,19 @@ public static class Scenes {
 		WorldGen world = GameObject.Find (".WorldGen").GetComponent<WorldGen> ();
 		ScoreKeeper keeper = GameObject.Find (".ScoreKeeper").GetComponent<ScoreKeeper> ();
 		Vector3 at = player.transform.position;
-		string status = string.Format ("main x={0:F2} y={1:F2} {2}{3} | row {4} {5} | {6}", at.x, at.y,
-			player.GetComponent<SpriteRenderer> ().sprite.name, player.isPlayerDead ? " dead" : "",
+		string status = string.Format ("main x={0:F2} y={1:F2} sprite={2}{3} | row {4} {5} | {6}", at.x, at.y,
+			player.GetComponent<SpriteRenderer> ().sprite.name, player.isPlayerDead ? " DEAD" : "",
 			world.currentLevel, world.GetCurrentLevel (), keeper.textScore.text);
 		if (!string.IsNullOrEmpty (keeper.textScoreFinal.text))
 			status += " | " + keeper.textScoreFinal.text.Replace ("\n", " / ");
+		status += string.Format (" | camera {0:F2}", world.cameraObj.transform.position.y);
+		GameObject effects = GameObject.Find (".SoundManager");
+		if (effects)
+			status += string.Format (" | sound {0}, music {1}, effects {2}", effects.GetComponent<AudioSource> ().clip?.name ?? "none",
+				GameObject.Find (".SoundManagerBackground").GetComponent<AudioSource> ().volume, effects.GetComponent<AudioSource> ().volume);
+		MobSpeak mob = GameObject.Find ("Mob").GetComponent<MobSpeak> ();
+		if (mob.bubble.activeSelf && mob.text.text != null)
+			status += " | mob: " + mob.text.text.Replace ("\n", " ");
 		return status;
 	}
 
@@ -42,6 +50,10 @@ public static class Scenes {
 		Box (camera, "Warp.Right", 8.5f, 0, 1, 40);
 		GameObject mob = Child (camera, "Mob", 0, -5.5f);
 		Box (mob, "Hazard Collider", 0, 0, 16, 1);
+		Animate (mob, "mob1", "mob2");
+		MobSpeak speak = mob.AddComponent<MobSpeak> ();
+		speak.bubble = Child (mob, "Bubble", 0, 1.5f);
+		speak.text = Child (speak.bubble, "Taunt", 0, 0).AddComponent<TextMesh> ();
 
 		GameObject panel = Child (camera, "GameOver Panel", 0, 12);
 		MoveTo move = panel.AddComponent<MoveTo> ();
@@ -66,6 +78,7 @@ public static class Scenes {
 		player.audioDied = new AudioClip ("died", 1);
 		player.audioGrunts = new[] { new AudioClip ("grunt1", 0.3f), new AudioClip ("grunt2", 0.3f) };
 		player.gameOver = gameOver;
+		camera.AddComponent<CameraControl> ().objectToFollow = playerObj;
 		Box (playerObj, "Foot Collider", 0, -0.425f, 0.5f, 0.15f);
 		Box (playerObj, "Head Collider", 0, 0.425f, 0.5f, 0.15f);
 		Box (playerObj, "Body Collider", 0, 0, 0.8f, 0.6f);
@@ -86,6 +99,11 @@ public static class Scenes {
 		};
 		foreach (Bonus bonus in parts.Skip (2).Take (2).Select (p => p.GetComponent<Bonus> ()))
 			bonus.audio = new AudioClip ("bonus", 0.5f);
+		Animate (parts[2], "coin1", "coin2");
+		Animate (parts[3], "gem1", "gem2");
+		Bobble bob = parts[3].AddComponent<Bobble> ();
+		bob.intensity = 0.002f;
+		bob.speed = 2;
 		foreach (GameObject part in parts)
 			Engine.MakePrefab (part);
 
@@ -98,6 +116,11 @@ public static class Scenes {
 			Arrangement (Info.Type.Brutal, parts, "PH..PBP..HP..PHP", "..SHP..PPBP..HS."),
 			Arrangement (Info.Type.Impossible, parts, "H.PH.P.HBP.H.PH.", ".HP.HBP.H.PHP.H."),
 		};
+	}
+
+	static void Animate (GameObject thing, params string[] frames) {
+		(thing.GetComponent<SpriteRenderer> () ?? thing.AddComponent<SpriteRenderer> ()).sprite = new Sprite (frames[0], 1, 1);
+		thing.AddComponent<AnimSimple> ().sprites = Art (frames);
 	}
 
 	static Info Arrangement (Info.Type type, GameObject[] parts, params string[] rows) {

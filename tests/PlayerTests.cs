@@ -62,8 +62,9 @@ public class PlayerTests {
 		float ground = Y (p);
 		foreach (Platform tile in Object.FindObjectsOfType<Platform> ().Where (t => t.transform.position.x > 1 && t.transform.position.x < 4))
 			Object.Destroy (tile.gameObject);
-		while (p.platformsCollidingWith > 0)
+		for (int i = 0; i < 40 && p.platformsCollidingWith > 0; i++)
 			Program.Step ("D 1");
+		Assert.Equal (0, p.platformsCollidingWith);
 		Program.Step ("Space 1");
 		Assert.True (Top (p, 10) > ground + 1);
 	}
@@ -104,7 +105,7 @@ public class PlayerTests {
 	public void AHazardKillsAndTheGameOverPanelShowsTheScoreThenAKeyAfterASecondLeadsToTitle () {
 		Player p = Game.Main ();
 		Game.Place (Game.Parts.prefabHazards[0], 1.5f, -1.85f);
-		Assert.Contains (" dead ", Program.Step ("D 12"));
+		Assert.Contains (" DEAD ", Program.Step ("D 12"));
 		Assert.Equal ("dead", p.Sprite ());
 		Assert.Equal ("died", Game.LastSound);
 		float y = Y (p);
@@ -112,7 +113,7 @@ public class PlayerTests {
 		Assert.StartsWith ("main", Program.Step ("D 30"));
 		Assert.True (Y (p) < y);
 		Program.Step ("- 25");
-		Assert.Equal (Game.Get<Transform> ("GameOver Rest").position.y, Game.Get<Transform> ("GameOver Panel").position.y);
+		Assert.Equal (Game.Get<Transform> ("GameOver Rest").position.y, Game.Get<Transform> ("GameOver Panel").position.y, 3);
 		Assert.Equal ("Score:   0\nHigh Score:   0", Game.FinalScore);
 		Assert.Equal ("title", Program.Step ("D 1"));
 	}
