@@ -32,10 +32,12 @@ public static class Scenes {
 		if (!string.IsNullOrEmpty (keeper.textScoreFinal.text))
 			status += " | " + keeper.textScoreFinal.text.Replace ("\n", " / ");
 		status += string.Format (" | camera {0:F2}", world.cameraObj.transform.position.y);
-		GameObject effects = GameObject.Find (".SoundManager");
-		if (effects)
-			status += string.Format (" | sound {0}, music {1}, effects {2}", effects.GetComponent<AudioSource> ().clip?.name ?? "none",
-				GameObject.Find (".SoundManagerBackground").GetComponent<AudioSource> ().volume, effects.GetComponent<AudioSource> ().volume);
+		GameObject sounds = GameObject.Find (".SoundManager");
+		if (sounds) {
+			AudioSource effects = sounds.GetComponent<AudioSource> ();
+			status += string.Format (" | sound {0}, music {1}, effects {2}", effects.clip?.name ?? "none",
+				GameObject.Find (".SoundManagerBackground").GetComponent<AudioSource> ().volume, effects.volume);
+		}
 		MobSpeak mob = GameObject.Find ("Mob").GetComponent<MobSpeak> ();
 		if (mob.bubble.activeSelf && mob.text.text != null)
 			status += " | mob: " + mob.text.text.Replace ("\n", " ");
@@ -119,8 +121,9 @@ public static class Scenes {
 	}
 
 	static void Animate (GameObject thing, params string[] frames) {
-		(thing.GetComponent<SpriteRenderer> () ?? thing.AddComponent<SpriteRenderer> ()).sprite = new Sprite (frames[0], 1, 1);
-		thing.AddComponent<AnimSimple> ().sprites = Art (frames);
+		Sprite[] art = Art (frames);
+		(thing.GetComponent<SpriteRenderer> () ?? thing.AddComponent<SpriteRenderer> ()).sprite = art[0];
+		thing.AddComponent<AnimSimple> ().sprites = art;
 	}
 
 	static Info Arrangement (Info.Type type, GameObject[] parts, params string[] rows) {
