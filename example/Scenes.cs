@@ -104,7 +104,7 @@ public static class Scenes {
 		Animate (parts[2], "coin1", "coin2");
 		Animate (parts[3], "gem1", "gem2");
 		Bobble bob = parts[3].AddComponent<Bobble> ();
-		bob.intensity = 0.002f;
+		bob.intensity = 0.1f;
 		bob.speed = 2;
 		foreach (GameObject part in parts)
 			Engine.MakePrefab (part);

@@ -13,10 +13,11 @@ public class Bobble : MonoBehaviour {
 	void Update () {
 
 
-		// Position is moved by the sine value each frame rather than set, so the object drifts by
-		// a running sum of offsets.
+		// Position is moved by the change in the sine value each frame, so the object swings
+		// around its start point by the intensity.
+		float before = Mathf.Sin (angle) * intensity;
 		angle += Time.deltaTime * speed;
-		float y = Mathf.Sin (angle) * intensity;
+		float y = Mathf.Sin (angle) * intensity - before;
 
 		transform.position += new Vector3 ( 0f,  y , 0);
 	

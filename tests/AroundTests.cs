@@ -105,8 +105,10 @@ public class AroundTests {
 		Assert.Equal (new[] { "mob1", "mob2", "mob1", "mob2" }, frames.Where ((f, i) => i == 0 || f != frames[i - 1]));
 
 		Transform gem = Game.Place (Game.Parts.prefabBonuses[1], 5, 3).transform;
-		List<float> heights = Enumerable.Range (0, 150).Select (_ => { Program.Step ("- 1"); return gem.position.y; }).ToList ();
-		Assert.True (heights.Max () > heights[0] && heights.Last () < heights.Max ());
+		float start = gem.position.y, intensity = gem.GetComponent<Bobble> ().intensity;
+		List<float> heights = Enumerable.Range (0, 160).Select (_ => { Program.Step ("- 1"); return gem.position.y; }).ToList ();
+		Assert.InRange (heights.Max () - start, intensity * 0.99f, intensity * 1.01f);
+		Assert.InRange (start - heights.Min (), intensity * 0.99f, intensity * 1.01f);
 
 		Game.Begin ("main");
 		Game.Get<AnimSimple> ("Mob").sprites = new Sprite[0];
