@@ -13,7 +13,7 @@ public class CameraControl : MonoBehaviour {
 	private const float ascentSpeed_impossible = 3f;
 
 	public GameObject objectToFollow;
-	private float ascentSpeed = 0.5f;
+	private float ascentSpeed = ascentSpeed_easy;
 	private Player player;
 	private WorldGen worldGen;
 	public bool demo = false;
