@@ -14,21 +14,19 @@ public class SoundManager : MonoBehaviour {
 	public static SoundManager instance { 
 		get {
 			if( _inst == null ){
-				GameObject game = new GameObject(".SoundManager");
-				_inst = game.AddComponent<SoundManager>();
-				AudioSource audioSource = game.AddComponent<AudioSource>();
-				_inst.source = audioSource;
+				GameObject managerObj = new GameObject(".SoundManager");
+				_inst = managerObj.AddComponent<SoundManager>();
+				_inst.source = managerObj.AddComponent<AudioSource>();
 
-				GameObject game2 = new GameObject(".SoundManagerBackground");
-				AudioSource audioSource2 = game2.AddComponent<AudioSource>();
-				_inst.soundtrack = audioSource2;
+				GameObject soundtrackObj = new GameObject(".SoundManagerBackground");
+				_inst.soundtrack = soundtrackObj.AddComponent<AudioSource>();
 
-				DontDestroyOnLoad( game );
-				DontDestroyOnLoad( game2 );
+				DontDestroyOnLoad( managerObj );
+				DontDestroyOnLoad( soundtrackObj );
 
-				GameObject gameController = GameObject.Find(".WorldGen");
-				if( gameController ){
-					_inst.soundtrack.clip = gameController.GetComponent<WorldGen>().audioSoundtrack;	
+				GameObject worldGenObj = GameObject.Find(".WorldGen");
+				if( worldGenObj ){
+					_inst.soundtrack.clip = worldGenObj.GetComponent<WorldGen>().audioSoundtrack;	
 					_inst.soundtrack.Play();
 					_inst.soundtrack.loop = true;
 					_inst.soundtrack.volume = 0.5f;
