@@ -55,11 +55,10 @@ public class WorldGen : MonoBehaviour {
 		if (prefabPlatformStandard != null) {
 			
 			// Sixteen tiles, centered at half steps from -7.5 to 7.5, form the starting floor.
-			float x = -(screenUnits / 2f);
-			float y = x + 1f/2f;
+			float x = -(screenUnits / 2f) + 0.5f;
 			for (int count=0; count < screenUnits; count++) {
-				Instantiate (prefabPlatformStandard, new Vector3 (y, startHeight, 5), Quaternion.identity);
-				y += 1;
+				Instantiate (prefabPlatformStandard, new Vector3 (x, startHeight, 5), Quaternion.identity);
+				x += 1;
 			}
 
 			// Fills fifteen rows ahead before play starts.
