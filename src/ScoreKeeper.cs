@@ -24,7 +24,7 @@ public class ScoreKeeper : MonoBehaviour {
 	}
 
 	void Start () {
-		topScore = UnityEngine.PlayerPrefs.GetInt ("TheTopScore");
+		topScore = PlayerPrefs.GetInt ("TheTopScore");
 
 		player = GameObject.Find ("Player").GetComponent<Player> ();
 		worldGen = GameObject.Find (".WorldGen").GetComponent<WorldGen> ();
